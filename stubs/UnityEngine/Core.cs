@@ -258,7 +258,8 @@ namespace UnityEngine
 
         static readonly Dictionary<(Type, string), MethodInfo> dicMethod = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static double dTime { get { return (double)nFrame / nFramesPerSecond; } }
+        // The first frame runs at time 0; what runs while the scene loads counts as time 0 too.
+        internal static double dTime { get { return (double)Math.Max(nFrame, 0) / nFramesPerSecond; } }
 
         /// <summary>
         /// Starts a new run: no objects, time 0, the default quality level, and PlayerPrefs read
@@ -269,7 +270,7 @@ namespace UnityEngine
             lstBehaviour.Clear();
             lstCoroutine.Clear();
             lstCamera.Clear();
-            nFrame = 0;
+            nFrame = -1;
             QualitySettings.nQualityLevel = QualitySettings.nDefaultLevel;
             PlayerPrefs.Load();
         }
