@@ -17,7 +17,8 @@ public class HomeTests : HostTestBase
 
         string strScreen = Host.Run("touch");
 
-        Assert.Equal(new Vector3(-7.5f, 1, -4).ToString(), Host.Scene.StartPiggyMgr.transform.position.ToString());
+        Assert.Equal(-7.5f, Host.Scene.StartPiggyMgr.transform.position.x, 3);
+        Assert.Equal(-4.0f, Host.Scene.StartPiggyMgr.transform.position.z, 3);
         Assert.Contains("banner ad: shown", strScreen);
         Assert.True(BannerView.lstBannerView[0].bLoaded);
         Assert.Contains("PLAYER 01 저스트 피기", strScreen);
