@@ -38,7 +38,7 @@ public class GameScene
     /// <summary>
     /// Player i's x: the players stand 1.5 apart, centred on x 0.
     /// </summary>
-    public static float GetPlayerX(int nPlayerIdx)
+    static float GetPlayerX(int nPlayerIdx)
     {
         return -6.75f + 1.5f * nPlayerIdx;
     }
