@@ -116,12 +116,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component comp in lstComponent)
-            {
-                if (comp is T)
-                    return (T)(object)comp;
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public T[] GetComponents<T>()
