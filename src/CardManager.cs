@@ -16,7 +16,7 @@ public class CardManager : MonoBehaviour
     void Awake()
     {
         arrCardRenderer = GetComponentsInChildren<Renderer>();
-        vctOrgPos = transform.localPosition;
+        vctOrgPos = transform.position;
     }
 
     public void SetFrontCardMaterial(Material FrontCardMat)

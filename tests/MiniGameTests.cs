@@ -65,6 +65,21 @@ public class MiniGameTests : HostTestBase
     }
 
     [Fact]
+    public void CardsAreDealtAndReturnedAroundTheirOwnPlaceWhenTheCardEnvironmentIsMoved()
+    {
+        GameHost Host = StartAtHome();
+        Host.Scene.CardEnvironmentMgr.transform.position = new Vector3(0, 0, 1);
+        Transform CardTrans = Host.Scene.arrCardMgr[0].transform;
+
+        Host.Run("card");
+        Assert.Equal((-6.75f, 2.5f, 3.0f), (CardTrans.position.x, CardTrans.position.y, CardTrans.position.z));
+
+        Host.Run("start");
+        Host.Run("result");
+        Assert.Equal((-6.75f, 6.0f, 3.0f), (CardTrans.position.x, CardTrans.position.y, CardTrans.position.z));
+    }
+
+    [Fact]
     public void RunningGameCrushedPiggyLosesAndWalksBack()
     {
         GameHost Host = ReadyAndReset("running", "[달리기 게임 규칙]", "장애물 위치를 바꾸었습니다.");
