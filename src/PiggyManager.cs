@@ -597,14 +597,13 @@ public class PiggyManager : MonoBehaviour
         vctPiggyPos.z = vctReadyPos.z;
         this.transform.localPosition = vctPiggyPos;
 
-        // Going from 180 back to zero makes this second loop play a second half turn, ending
-        // facing forward.
+        // No frame shows this reset: the loop below turns on from 180 to 360, ending facing forward.
         this.transform.rotation = Quaternion.Euler(Vector3.zero);
 
         nAniIdx = 0;
         while (nAniIdx < 10)
         {
-            this.transform.rotation = Quaternion.Euler(new Vector3(0, (nAniIdx + 1) * 18.0f, 0));
+            this.transform.rotation = Quaternion.Euler(new Vector3(0, 180.0f + (nAniIdx + 1) * 18.0f, 0));
 
             yield return YieldInstructionCache.WaitForSeconds(0.01f);
             ++nAniIdx;
@@ -662,7 +661,7 @@ public class PiggyManager : MonoBehaviour
         nAniIdx = 0;
         while (nAniIdx < 10)
         {
-            this.transform.rotation = Quaternion.Euler(new Vector3(0, (nAniIdx + 1) * 18.0f, 0));
+            this.transform.rotation = Quaternion.Euler(new Vector3(0, 180.0f + (nAniIdx + 1) * 18.0f, 0));
 
             yield return YieldInstructionCache.WaitForSeconds(0.01f);
             ++nAniIdx;
