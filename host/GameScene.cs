@@ -258,7 +258,7 @@ public class GameScene
         GameCanvasMgr.RunningEnvironmentMgr = RunningEnvironmentMgr;
         GameCanvasMgr.PushWallEnvironmentMgr = PushWallEnvironmentMgr;
         GameCanvasMgr.GiftEnvironmentMgr = GiftEnvironmentMgr;
-        GameCanvasMgr.ChickenEnvironmtnetMgr = ChickenEnvironmentMgr;
+        GameCanvasMgr.ChickenEnvironmentMgr = ChickenEnvironmentMgr;
     }
 
     GiftManager NewGiftBox(string strName, GameObject ParentObj, Vector3 vctPos)

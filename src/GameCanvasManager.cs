@@ -10,7 +10,7 @@ public class GameCanvasManager : MonoBehaviour {
     public RunningEnvironmentManager RunningEnvironmentMgr;
     public PushWallEnvironmentManger PushWallEnvironmentMgr;
     public GiftEnvironmentManager GiftEnvironmentMgr;
-    public ChickenEnvironmentManager ChickenEnvironmtnetMgr;
+    public ChickenEnvironmentManager ChickenEnvironmentMgr;
 
     public Button[] arrButton;
     public Image[] arrBtnIconImage;
@@ -118,7 +118,7 @@ public class GameCanvasManager : MonoBehaviour {
                 GiftEnvironmentMgr.ResetGift();
                 break;
             case CanvasMode.ChickenGame:
-                ChickenEnvironmtnetMgr.ResetChicken();
+                ChickenEnvironmentMgr.ResetChicken();
                 break;
         }
     }
@@ -174,7 +174,7 @@ public class GameCanvasManager : MonoBehaviour {
                 GiftEnvironmentMgr.StartGame();
                 break;
             case CanvasMode.ChickenGame:
-                ChickenEnvironmtnetMgr.StartGame();
+                ChickenEnvironmentMgr.StartGame();
                 break;
         }
 

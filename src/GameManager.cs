@@ -35,7 +35,7 @@ public class GameManager : MonoBehaviour
     private RunningEnvironmentManager RunningEnvironmentMgr;
     private GiftEnvironmentManager GiftEnvironmentMgr;
     private PushWallEnvironmentManger PushWallEnvironmentMgr;
-    private ChickenEnvironmentManager ChickenEnvirontmentMgr;
+    private ChickenEnvironmentManager ChickenEnvironmentMgr;
 
     private void Awake()
     {
@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
         RunningEnvironmentMgr = RunningGameEnvironmentObj.GetComponent<RunningEnvironmentManager>();
         PushWallEnvironmentMgr = PushWallGameEnvironmentObj.GetComponent<PushWallEnvironmentManger>();
         GiftEnvironmentMgr = GiftGameEnvironmentObj.GetComponent<GiftEnvironmentManager>();
-        ChickenEnvirontmentMgr = ChickenEnvironmentObj.GetComponent<ChickenEnvironmentManager>();
+        ChickenEnvironmentMgr = ChickenEnvironmentObj.GetComponent<ChickenEnvironmentManager>();
 
         UpdateQuality();
     }
@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
                 break;
 
             case CanvasMode.ChickenGame:
-                ChickenEnvirontmentMgr.FinishGame();
+                ChickenEnvironmentMgr.FinishGame();
                 break;
         }
     }
@@ -269,7 +269,7 @@ public class GameManager : MonoBehaviour
                     break;
 
                 case CanvasMode.ChickenGame:
-                    ChickenEnvirontmentMgr.ReadyToGame();
+                    ChickenEnvironmentMgr.ReadyToGame();
                     break;
             }
         }
