@@ -26,9 +26,9 @@ public class GoogleAdsManager : MonoBehaviour
         ShowBannerAD(false);
     }
 
-    public void ShowBannerAD(bool bShowFalg)
+    public void ShowBannerAD(bool bShowFlag)
     {
-        if (bShowFalg)
+        if (bShowFlag)
         {
             AdmobBannerView.Show();
         }

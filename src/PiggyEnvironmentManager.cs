@@ -111,20 +111,20 @@ public class PiggyEnvironmentManager : MonoBehaviour
 	public void		OnTouchPiggy(int nPlayerIdx)
 	{
 		// 돼지 종류 설정
-		int nRandIdx			= arrPiggyIdx[nPlayerIdx];
+		int nNewPiggyIdx			= arrPiggyIdx[nPlayerIdx];
 		// Steps to the next type not held by an active player, wrapping 19 to 0; ends because at
 		// most 10 of 20 types are in use.
 		while(true)
 		{
-			nRandIdx++;
-			if(nRandIdx == nNumOfAllPiggy)
+			nNewPiggyIdx++;
+			if(nNewPiggyIdx == nNumOfAllPiggy)
 			{
-				nRandIdx = 0;
+				nNewPiggyIdx = 0;
 			}
 			bool bDuplicateFlag	= false;
 			for(int nIdx = 0; nIdx < nNumOfPlayer; nIdx++)
 			{
-				if(nRandIdx == arrPiggyIdx[nIdx])
+				if(nNewPiggyIdx == arrPiggyIdx[nIdx])
 				{
 					bDuplicateFlag = true;
 					break;
@@ -135,30 +135,30 @@ public class PiggyEnvironmentManager : MonoBehaviour
 				break;
 			}
 		}
-		arrPiggyIdx[nPlayerIdx] = nRandIdx;
+		arrPiggyIdx[nPlayerIdx] = nNewPiggyIdx;
 		arrPiggyMgr[nPlayerIdx].SetPiggy(arrPiggyIdx[nPlayerIdx]);
 
 		// 인포메이션 캔버스에 정보 요청
-		InfoCanvasMgr.ChangePiggyName(nPlayerIdx, nRandIdx);
+		InfoCanvasMgr.ChangePiggyName(nPlayerIdx, nNewPiggyIdx);
 
 		// If an inactive pig held the chosen type, move it to a type no pig holds, so all pig
 		// types stay distinct.
 		for(int nIdx = nNumOfPlayer; nIdx < arrPiggyIdx.Length; nIdx++)
 		{
-			if(arrPiggyIdx[nIdx] == nRandIdx)
+			if(arrPiggyIdx[nIdx] == nNewPiggyIdx)
 			{
-				int nRandIdx2	= arrPiggyIdx[nIdx];
+				int nFreePiggyIdx	= arrPiggyIdx[nIdx];
 				while(true)
 				{
-					nRandIdx2++;
-					if(nRandIdx2 == nNumOfAllPiggy)
+					nFreePiggyIdx++;
+					if(nFreePiggyIdx == nNumOfAllPiggy)
 					{
-						nRandIdx2 = 0;
+						nFreePiggyIdx = 0;
 					}
 					bool bDuplicateFlag	= false;
 					for(int nJdx = 0; nJdx < arrPiggyIdx.Length; nJdx++)
 					{
-						if(nRandIdx2 == arrPiggyIdx[nJdx])
+						if(nFreePiggyIdx == arrPiggyIdx[nJdx])
 						{
 							bDuplicateFlag = true;
 							break;
@@ -170,11 +170,11 @@ public class PiggyEnvironmentManager : MonoBehaviour
 					}
 				}
 
-				arrPiggyIdx[nIdx] = nRandIdx2;
+				arrPiggyIdx[nIdx] = nFreePiggyIdx;
 				arrPiggyMgr[nIdx].SetPiggy(arrPiggyIdx[nIdx]);
 
 				// 인포메이션 캔버스에 정보 요청
-				InfoCanvasMgr.ChangePiggyName(nIdx, nRandIdx2);
+				InfoCanvasMgr.ChangePiggyName(nIdx, nFreePiggyIdx);
 				break;
 			}
 		}

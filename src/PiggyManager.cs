@@ -705,7 +705,7 @@ public class PiggyManager : MonoBehaviour
         this.transform.localPosition -= new Vector3(0, 0, 0.5f);
         GameMgr.HideGift(nPlayerIdx);
 
-        StartCoroutine("MouseAnimtion");
+        StartCoroutine("MouseAnimation");
 
         yield return YieldInstructionCache.WaitForSeconds(0.3f);
         this.transform.localPosition += new Vector3(0, 0, 0.5f);
@@ -713,7 +713,7 @@ public class PiggyManager : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator MouseAnimtion()
+    IEnumerator MouseAnimation()
     {
         SoundMgr.PlayGiftEatingSound();
 

@@ -82,9 +82,9 @@ public class RunningEnvironmentManager : MonoBehaviour
         // lower it again.
         for(int nAniIdx = 0; nAniIdx < 50; nAniIdx++)
         {
-            for(int x = 0; x < nPlayerNum; x++)
+            for(int i = 0; i < nPlayerNum; i++)
             {
-                arrObstacleObj[x].transform.position += new Vector3(0.0f, fMovingYFactor, 0.0f);
+                arrObstacleObj[i].transform.position += new Vector3(0.0f, fMovingYFactor, 0.0f);
             }
             yield return YieldInstructionCache.WaitForSeconds(0.01f);
         }
@@ -96,21 +96,21 @@ public class RunningEnvironmentManager : MonoBehaviour
 
         for (int nAniIdx = 0; nAniIdx < 50; nAniIdx++)
         {
-            for (int y = 0; y < nPlayerNum; y++)
+            for (int i = 0; i < nPlayerNum; i++)
             {
-                arrObstacleObj[y].transform.position -= new Vector3(0.0f, fMovingYFactor, 0.0f);
+                arrObstacleObj[i].transform.position -= new Vector3(0.0f, fMovingYFactor, 0.0f);
             }
             yield return YieldInstructionCache.WaitForSeconds(0.01f);
         }
 
         // Snaps y to -1 so repeated float steps cannot leave the obstacles drifting.
-        for(int z = 0; z< nPlayerNum; z++)
+        for(int i = 0; i < nPlayerNum; i++)
         {
-            Vector3 vctObstaclePos = arrObstacleObj[z].transform.position;
+            Vector3 vctObstaclePos = arrObstacleObj[i].transform.position;
 
             vctObstaclePos.y = -1;
 
-            arrObstacleObj[z].transform.position = vctObstaclePos;
+            arrObstacleObj[i].transform.position = vctObstaclePos;
         }
 
         GameCanvasMgr.FinishReset();
@@ -127,9 +127,9 @@ public class RunningEnvironmentManager : MonoBehaviour
         // 200 steps of 0.0775 move each pig 15.5 units along -z.
         for(int nAniIdx = 0; nAniIdx < 200; nAniIdx++)
         {
-            for(int x = 0; x < nPlayerNum; x++)
+            for(int i = 0; i < nPlayerNum; i++)
             {
-                PiggyEnvironmentMgr.RunningPiggy(x, -fMovingZFactor);
+                PiggyEnvironmentMgr.RunningPiggy(i, -fMovingZFactor);
             }
 
             // The target's obstacle rises only in the last 5 steps (195 to 199): 5 × 0.2 = 1.0
@@ -163,21 +163,21 @@ public class RunningEnvironmentManager : MonoBehaviour
         // The other pigs run 60 × 0.075 = 4.5 more units while the target stays behind.
         for (int nAniIdx = 0; nAniIdx < 60; nAniIdx++)
         {
-            for (int y = 0; y < nPlayerNum; y++)
+            for (int i = 0; i < nPlayerNum; i++)
             {
-                if (y != nTgtPlayerNum)
+                if (i != nTgtPlayerNum)
                 {
-                    PiggyEnvironmentMgr.RunningPiggy(y, -fMovingZFactor);
+                    PiggyEnvironmentMgr.RunningPiggy(i, -fMovingZFactor);
                 }
             }
             yield return YieldInstructionCache.WaitForSeconds(0.01f);
         }
 
-        for(int z = 0; z < nPlayerNum; z++)
+        for(int i = 0; i < nPlayerNum; i++)
         {
-            if(z != nTgtPlayerNum)
+            if(i != nTgtPlayerNum)
             {
-                PiggyEnvironmentMgr.SetReadyPosition(z);
+                PiggyEnvironmentMgr.SetReadyPosition(i);
             }
         }
         PiggyEnvironmentMgr.SetPiggyIdleAnimation();
