@@ -57,12 +57,11 @@ public class GameManager : MonoBehaviour
 
     private void Start()
     {
-        // Minus one is SleepTimeout.NeverSleep, which keeps the screen awake during play.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Picks a narrower field of view on wider screens, for example 2340/1080 = 2.17 gives 35
         // and 1024/768 = 1.33 gives 45.
-        float ScreenRatio = (float)Screen.width / (float)Screen.height;
+        float ScreenRatio = (float)Screen.width / Screen.height;
 
         if (ScreenRatio >= 2.0f)
         {
@@ -109,7 +108,7 @@ public class GameManager : MonoBehaviour
 
         // Start mode never moves the camera; every other mode reaches its canvas or game setup
         // only through CameraMoving.
-        if (CurCanvasMode != 0 && CurCanvasMode != CanvasMode.Start)
+        if (CurCanvasMode != CanvasMode.None && CurCanvasMode != CanvasMode.Start)
         {
             // Started by name, so renaming CameraMoving breaks this call without a compile error.
             StartCoroutine("CameraMoving");

@@ -17,8 +17,7 @@ public class GoogleAdsManager : MonoBehaviour
         // screen shows it.
         AdmobBannerView = new BannerView(strBannerID, new AdSize(260, 50), AdPosition.TopLeft);
 
-        AdRequest.Builder Builder = new AdRequest.Builder();
-        AdRequest request = Builder.Build();
+        AdRequest request = new AdRequest.Builder().Build();
 
         AdmobBannerView.LoadAd(request);
 

@@ -194,7 +194,7 @@ public class PiggyEnvironmentManager : MonoBehaviour
 		// -6.75 + 3.0 - 0.75 = -4.5.
 		if(nNumOfPlayer != 10)
 		{
-			int		nNumOfHalfPlayer	= (int)(nNumOfPlayer / 2);
+			int		nNumOfHalfPlayer	= nNumOfPlayer / 2;
 			fCameraXPos					= -6.75f + 1.5f * nNumOfHalfPlayer;
 			if(nNumOfPlayer % 2 == 0)
 			{

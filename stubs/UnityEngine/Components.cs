@@ -193,6 +193,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public static class QualitySettings
     {
         internal const int nDefaultLevel = 2;
